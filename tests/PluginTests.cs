@@ -57,8 +57,9 @@ namespace Plugin.Tests
             logger.Error("error");
             logger.Information("info");
             logger.Warning("warning");
+            logger.Fatal(new InvalidOperationException("crash"), "fatal");
 
-            Assert.Equal(new[] { "Error failed boom", "Error error", "Info info", "Warn warning" }, _lines);
+            Assert.Equal(new[] { "Error failed boom", "Error error", "Info info", "Warn warning", "Error fatal crash" }, _lines);
         }
 
         void ILog.Error(string message, Exception exception)

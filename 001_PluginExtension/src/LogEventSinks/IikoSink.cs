@@ -16,11 +16,11 @@ namespace Plugin.Extension.LogEventSinks
         public void Emit(LogEvent logEvent)
         {
             var logMessage = logEvent.RenderMessage(_formatProvider);
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(logMessage, logEvent.Exception);
             }
-            else if (logEvent.Level == LogEventLevel.Error)
+            else if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(logMessage);
             }
