@@ -120,8 +120,7 @@ namespace Plugin
             {
                 try
                 {
-                    var subscription = subscriptions.Pop();
-                    subscription.Dispose();
+                    subscriptions.Pop().Dispose();
                 }
                 catch (System.Runtime.InteropServices.InvalidComObjectException) { }
                 catch (Exception e)
